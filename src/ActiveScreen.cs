@@ -1,0 +1,4 @@
+public enum ActiveScreen
+{
+    Guide, Scan, Upload, Registration
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Only ScanningScreen.EnableCaptureCamera names it, and nothing calls that.
+/// </summary>
+public class CamptureCamera : MonoBehaviour
+{
+}

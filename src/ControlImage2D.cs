@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ControlImage2D
+{
+    public Texture2D Texture { get; set; }
+    public Rect Rect { get; set; }
+}

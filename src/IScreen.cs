@@ -1,0 +1,4 @@
+public interface IScreen
+{
+    void Load();
+}
