@@ -45,14 +45,20 @@ public static class Program
       Console.WriteLine("Promo service: " + service.Url);
       var scene = Scene.Build(service.Url);
       EngineHost.RunFrame();
-      string line;
-      while (!EngineHost.QuitCalled && (line = Console.ReadLine()) != null)
-      {
-        Run(scene, line.Trim());
-      }
-      EngineHost.SendApplicationQuit();
+      RunAll(scene, Console.In);
     }
     return 0;
+  }
+
+  /// <summary>Runs the lines until they end or the app quits, then sends OnApplicationQuit.</summary>
+  public static void RunAll(Scene scene, TextReader input)
+  {
+    string line;
+    while (!EngineHost.QuitCalled && (line = input.ReadLine()) != null)
+    {
+      Run(scene, line.Trim());
+    }
+    EngineHost.SendApplicationQuit();
   }
 
   /// <summary>click X Y | key NAME | type TEXT | touch ID PHASE X Y [DX DY] | track found|lost |

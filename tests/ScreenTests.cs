@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -114,9 +115,10 @@ public class ScreenTests
       w.Do("click 240 1770");
       Assert.True(w.Scene.Scanning.IsShowing);
       Assert.False(w.Scene.Guide.IsShowing);
-      w.Do("click 540 1720", "click 540 1820", "click 540 1670", "click 540 1050", "key escape");
+      w.Do("click 540 1720", "click 540 1820", "click 540 1670", "click 540 1050");
+      Assert.True(w.Scene.End.IsShowing);
+      Program.RunAll(w.Scene, new StringReader("key escape\nclick 240 1770"));
       Assert.True(EngineHost.QuitCalled);
-      EngineHost.SendApplicationQuit();
       Assert.Equal("Analytics: session stopped", EngineHost.Printed.Last());
     }
   }
@@ -126,8 +128,9 @@ public class ScreenTests
   {
     using (var w = new World())
     {
-      w.Do("key escape");
+      Program.RunAll(w.Scene, new StringReader("key escape"));
       Assert.True(EngineHost.QuitCalled);
+      Assert.True(w.Printed("Analytics: session stopped"));
     }
   }
 }
