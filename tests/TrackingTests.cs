@@ -36,6 +36,7 @@ public class TrackingTests
     using (var w = Scanning("click 140 1720"))
     {
       Assert.Equal("ARTarget", w.Scene.QuavilorTV.parent.name);
+      World.Near(OnTarget, w.Scene.QuavilorTV.position);
       Assert.False(QuavilorContext.Current.IsFreeModelClicked);
     }
   }

@@ -19,13 +19,8 @@ namespace TouchScript.Gestures
 {
   public class GestureStateChangeEventArgs : EventArgs
   {
-    public GestureStateChangeEventArgs(Gesture.GestureState state, Gesture.GestureState previousState)
-    {
-      State = state;
-      PreviousState = previousState;
-    }
+    public GestureStateChangeEventArgs(Gesture.GestureState state) { State = state; }
     public Gesture.GestureState State { get; private set; }
-    public Gesture.GestureState PreviousState { get; private set; }
   }
 
   public abstract class Gesture : MonoBehaviour
@@ -67,10 +62,9 @@ namespace TouchScript.Gestures
 
     void SetState(GestureState state)
     {
-      var previousState = State;
       State = state;
       Raise(state);
-      if (StateChanged != null) StateChanged(this, new GestureStateChangeEventArgs(state, previousState));
+      if (StateChanged != null) StateChanged(this, new GestureStateChangeEventArgs(state));
     }
 
     protected static void Fire(EventHandler<EventArgs> handler, object sender)

@@ -61,7 +61,7 @@ namespace UnityEngine
     public TextClipping clipping;
   }
 
-  public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight }
+  public enum TextAnchor { UpperLeft, MiddleLeft }
   public enum TextClipping { Overflow, Clip }
-  public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+  public enum ScaleMode { StretchToFill }
 }

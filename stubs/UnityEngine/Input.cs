@@ -27,6 +27,6 @@ namespace UnityEngine
   }
 
   public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-  public enum KeyCode { None, Escape, Return }
-  public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+  public enum KeyCode { None, Escape }
+  public enum DeviceOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
 }

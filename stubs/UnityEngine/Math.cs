@@ -20,7 +20,6 @@ namespace UnityEngine
   {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) : this(x, y, 0) { }
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -151,7 +150,6 @@ namespace UnityEngine
     public float yMin { get { return y; } }
     public float xMax { get { return x + width; } }
     public float yMax { get { return y + height; } }
-    public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
     public bool Contains(Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
     public override string ToString() { return string.Format("(x:{0:F1}, y:{1:F1}, width:{2:F1}, height:{3:F1})", x, y, width, height); }
   }

@@ -15,7 +15,7 @@ namespace UnityEngine
     public virtual int height { get; protected set; }
   }
 
-  public enum TextureFormat { RGB24, RGBA32 }
+  public enum TextureFormat { RGB24 }
 
   /// <summary>Pixels in rows from the bottom, four bytes each (r, g, b, a).</summary>
   public class Texture2D : Texture
