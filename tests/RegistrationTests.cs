@@ -32,8 +32,7 @@ public class RegistrationTests
   {
     using (var w = new World())
     {
-      w.ToUpload();
-      w.Do("click 540 1670");
+      w.ToRegistration();
       w.Register("Ann", "ann@mail.example");
       Assert.True(w.Scene.Registration.IsShowing);
       Assert.Empty(Directory.GetFiles(Path.Combine(w.Folder, "promo")));
@@ -45,8 +44,7 @@ public class RegistrationTests
   {
     using (var w = new World())
     {
-      w.ToUpload();
-      w.Do("click 540 1670");
+      w.ToRegistration();
       w.Register("Ann", "ann@mail.example", "0123");
       Assert.True(w.Scene.End.IsShowing);
       string promo = Path.Combine(w.Folder, "promo");
@@ -66,8 +64,7 @@ public class RegistrationTests
   {
     using (var w = new World())
     {
-      w.ToUpload();
-      w.Do("click 540 1670");
+      w.ToRegistration();
       w.Service.Dispose();
       w.Register("Ann", "ann@mail.example", "0123");
       Assert.True(w.Scene.Registration.IsShowing);

@@ -106,8 +106,7 @@ public class ScreenTests
   {
     using (var w = new World())
     {
-      w.ToUpload();
-      w.Do("click 540 1670");
+      w.ToRegistration();
       w.Register("Ann", "ann@mail.example", "0123");
       Assert.True(w.Scene.End.IsShowing);
       w.Do("click 790 1770");

@@ -40,6 +40,13 @@ public sealed class World : IDisposable
   /// <summary>From the guide: Skip, Capture, then the view's Upload.</summary>
   public void ToUpload() { Do("click 940 1670", "click 540 1720", "click 540 1820"); }
 
+  /// <summary>From the guide to the registration screen: ToUpload, then the upload's Next.</summary>
+  public void ToRegistration()
+  {
+    ToUpload();
+    Do("click 540 1670");
+  }
+
   /// <summary>On the registration screen: types into each empty row that is given, then Send.</summary>
   public void Register(params string[] fields)
   {

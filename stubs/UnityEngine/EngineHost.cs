@@ -13,15 +13,15 @@ namespace UnityEngine
   {
     public string Kind, Name;
     public Rect Rect;
-    public float Rotation;
     /// <summary>The GUI matrix that the draw was made under.</summary>
     public Matrix4x4 Matrix;
+    /// <summary>The turn of that matrix in degrees, clockwise on screen.</summary>
+    public float Rotation { get { return (float)(Math.Atan2(Matrix[1, 0], Matrix[0, 0]) * 180 / Math.PI); } }
     public override string ToString() { return string.Format("{0} {1} {2} rotation {3:F1}", Kind, Name, Rect, Rotation); }
   }
 
   public static class EngineHost
   {
-    internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<Component> components = new List<Component>();
     internal static List<Touch> touches = new List<Touch>();
     internal static List<KeyCode> keys = new List<KeyCode>();
@@ -41,7 +41,6 @@ namespace UnityEngine
     /// <summary>An empty world with a screen of that size and that persistent data folder.</summary>
     public static void Reset(int width, int height, string persistentDataPath)
     {
-      objects.Clear();
       components.Clear();
       touches.Clear(); nextTouches.Clear(); keys.Clear(); nextKeys.Clear();
       click = nextClick = null;
@@ -143,7 +142,7 @@ namespace UnityEngine
 
     internal static void Record(string kind, string name, Rect rect)
     {
-      Draws.Add(new DrawRecord { Kind = kind, Name = name, Rect = rect, Matrix = GUI.matrix, Rotation = (float)(Math.Atan2(GUI.matrix[1, 0], GUI.matrix[0, 0]) * 180 / Math.PI) });
+      Draws.Add(new DrawRecord { Kind = kind, Name = name, Rect = rect, Matrix = GUI.matrix });
     }
 
     internal static bool TakeClick(Rect rect)

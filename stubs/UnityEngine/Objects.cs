@@ -23,7 +23,6 @@ namespace UnityEngine
     public GameObject(string name)
     {
       this.name = name;
-      EngineHost.objects.Add(this);
       AddComponent<Transform>();
     }
 

@@ -78,33 +78,35 @@ namespace UnityEngine
         for (int row = 0; row < height; row++)
           Marshal.Copy(bits.Scan0 + row * bits.Stride, bgra, row * width * 4, width * 4);
         bitmap.UnlockBits(bits);
-        for (int y = 0; y < height; y++)
-          for (int x = 0; x < width; x++)
-          {
-            int from = ((height - 1 - y) * width + x) * 4, to = (y * width + x) * 4;
-            pixels[to] = bgra[from + 2];
-            pixels[to + 1] = bgra[from + 1];
-            pixels[to + 2] = bgra[from];
-            pixels[to + 3] = bgra[from + 3];
-          }
+        pixels = Turn(bgra, false);
       }
       return true;
+    }
+
+    /// <summary>
+    /// Between rows from the bottom in r, g, b, a and System.Drawing's rows from the top in b, g,
+    /// r, a: the same swap both ways. Opaque sets every alpha to 255.
+    /// </summary>
+    byte[] Turn(byte[] from, bool opaque)
+    {
+      var to = new byte[from.Length];
+      for (int y = 0; y < height; y++)
+        for (int x = 0; x < width; x++)
+        {
+          int i = (y * width + x) * 4, j = ((height - 1 - y) * width + x) * 4;
+          to[j] = from[i + 2];
+          to[j + 1] = from[i + 1];
+          to[j + 2] = from[i];
+          to[j + 3] = opaque ? (byte)255 : from[i + 3];
+        }
+      return to;
     }
 
     public byte[] EncodeToJPG()
     {
       using (var bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb))
       {
-        var bgra = new byte[width * height * 4];
-        for (int y = 0; y < height; y++)
-          for (int x = 0; x < width; x++)
-          {
-            int from = (y * width + x) * 4, to = ((height - 1 - y) * width + x) * 4;
-            bgra[to] = pixels[from + 2];
-            bgra[to + 1] = pixels[from + 1];
-            bgra[to + 2] = pixels[from];
-            bgra[to + 3] = 255;
-          }
+        var bgra = Turn(pixels, true);
         var bits = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
         for (int row = 0; row < height; row++)
           Marshal.Copy(bgra, row * width * 4, bits.Scan0 + row * bits.Stride, width * 4);
