@@ -32,13 +32,10 @@ public class Scene
     scene.SensorCamera.gameObject.AddComponent<Camera>();
     scene.SensorCamera.gameObject.AddComponent<ARSensor>();
     Child("TVPosition", scene.SensorCamera, new Vector3(0, 0, 10));
-    scene.Plane = Child("Plane", scene.SensorCamera, new Vector3(0, 0, 12));
-    scene.Plane.layer = 9;
-    scene.Plane.AddComponent<Collider>().size = new Vector3(4, 4, 0.1f);
     scene.QuavilorTV = Child("QuavilorTV", root, Vector3.zero).transform;
     var model = Child("Model", scene.QuavilorTV, Vector3.zero);
     model.layer = 8;
-    model.AddComponent<Collider>().size = new Vector3(2, 0.2f, 1.2f);
+    model.AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 1.2f);
     var target = Child("ARTarget", root, new Vector3(0, 0, 10));
     scene.ARTarget = target.AddComponent<TrackableBehaviour>();
     target.AddComponent<ARTrackableEventHandler>();
@@ -47,9 +44,12 @@ public class Scene
     arCamera.AddComponent<Camera>();
     arCamera.AddComponent<QCARBehaviour>();
 
-    // The proxy shares the TV's parent while the TV is frozen, and the plane is its relative.
-    var proxy = Child("TouchProxy", scene.SensorCamera, Vector3.zero);
+    // The proxy shares the TV's parent while the TV is frozen, and the plane behind the TV is its child.
+    var proxy = Child("TouchProxy", scene.SensorCamera, new Vector3(0, 0, 10));
     scene.TouchProxy = proxy.transform;
+    scene.Plane = Child("Plane", scene.TouchProxy, new Vector3(0, 0, -2));
+    scene.Plane.layer = 9;
+    scene.Plane.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.1f);
     // The gestures come first, so that their changes are read in the same frame.
     proxy.AddComponent<SimplePanGesture>();
     proxy.AddComponent<ScaleGesture>();

@@ -12,11 +12,10 @@ public class EndScreen : BaseScreen
 
     private ControlImage2D btnBack;
     /// <summary>
-    /// Both ratios are read once, when the instance is created. Later Load calls reuse them rather
-    /// than reading the context again.
+    /// Both ratios are read on each Load: the screen size cannot be read in a field initializer.
     /// </summary>
-    float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-    float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+    float scaleRatio;
+    float aspectRatio;
 
     public EndScreen()
     {
@@ -145,6 +144,8 @@ public class EndScreen : BaseScreen
     public override void Load()
     {
         base.Load();
+        scaleRatio = QuavilorContext.Current.GetScaleRatio();
+        aspectRatio = QuavilorContext.Current.GetAspectRatio();
         InitSetup();
         InitAllComponents();
         IsShowing = true;

@@ -14,8 +14,8 @@ public class GuideScreen : BaseScreen
     private PageCurrent pageCurrent;
     bool isActiveBtnThamGia;
 
-    float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-    float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+    float scaleRatio;
+    float aspectRatio;
 
     int countClick = 1;
 
@@ -297,6 +297,8 @@ public class GuideScreen : BaseScreen
     public override void Load()
     {
         base.Load();
+        scaleRatio = QuavilorContext.Current.GetScaleRatio();
+        aspectRatio = QuavilorContext.Current.GetAspectRatio();
         Debug.Log("==== guide screen load");
         InitSetup();
         InitAllComponents();

@@ -28,8 +28,8 @@ public class RegistrationScreen : BaseScreen
     private string phone;
     private List<UserInfoRegister> userInfos;
 
-    float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-    float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+    float scaleRatio;
+    float aspectRatio;
 
     void InitSetup()
     {
@@ -179,6 +179,8 @@ public class RegistrationScreen : BaseScreen
     public override void Load()
     {
         base.Load();
+        scaleRatio = QuavilorContext.Current.GetScaleRatio();
+        aspectRatio = QuavilorContext.Current.GetAspectRatio();
         InitSetup();
         InitAllComponents();
         IsShowing = true;

@@ -11,10 +11,9 @@ public class RotatableGuiItem : MonoBehaviour
     public float angle = 0f;
 
     /// <summary>
-    /// Screen size here is read when the field is initialized, but Start overwrites it from
-    /// localPosition.
+    /// Set in Start from localPosition; the screen size cannot be read in a field initializer.
     /// </summary>
-    Vector2 pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+    Vector2 pos;
     Rect rect;
 
     Vector2 pivot;

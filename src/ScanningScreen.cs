@@ -15,11 +15,10 @@ public class ScanningScreen : BaseScreen
 	public GameObject planInSensorCamera;
 
 	/// <summary>
-	/// These initializers run when the component is created, so QuavilorContext.Current must
-	/// already exist at that point.
+	/// Read once in Init: the screen size cannot be read in a field initializer.
 	/// </summary>
-	private float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-	private float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+	private float scaleRatio;
+	private float aspectRatio;
 
 	private Transform quavilorTV;
 	private Transform quavilorTVModel;
@@ -68,6 +67,11 @@ public class ScanningScreen : BaseScreen
 		UpdateTrackerStatus (false);
 		UpdateTrackerFoundBefore (false);
 		UpdateTVFrezingStatus (false);
+		// A screen left while frozen comes back unfrozen: button, plan, free-model flag and AR camera.
+		btnCurrentPressed = btnFreeze.Texture;
+		ShowPlan (false);
+		QuavilorContext.Current.IsFreeModelClicked = false;
+		ResetARCameraParent ();
 		ResetTVModel ();
 	}
 
@@ -482,8 +486,11 @@ public class ScanningScreen : BaseScreen
 			{
 				Debug.Log ("frezee button PRESSED ====>>>>>>>");
 				ProcessState(ScreenState.TVFrezee);
-				btnCurrentPressed = btnFreezePress.Texture;
-				ShowPlan (true);
+				// A freeze refused before the marker was ever found leaves the button and plan as they are.
+				if (IsTVFreezing ()) {
+					btnCurrentPressed = btnFreezePress.Texture;
+					ShowPlan (true);
+				}
 			}
 			else
 			{
@@ -559,6 +566,8 @@ public class ScanningScreen : BaseScreen
 
 	public override void Init ()
 	{
+		scaleRatio = QuavilorContext.Current.GetScaleRatio();
+		aspectRatio = QuavilorContext.Current.GetAspectRatio();
 		InitAllComponents ();
 	}
 

@@ -426,7 +426,7 @@ public class TouchController : MonoBehaviour
   private Nullable<RaycastHit> GetRaycastHit(Vector3 pointInput, Int32 layer)
   {
     /// Use dedicated camera if there is. Otherwise, use main camera.
-    Camera hitCamera = HitCamera ?? Camera.main;
+    Camera hitCamera = HitCamera != null ? HitCamera : Camera.main;
 
     Ray ray = hitCamera.ScreenPointToRay(pointInput);
     RaycastHit hit;
@@ -448,13 +448,12 @@ public class TouchController : MonoBehaviour
     {
       return false;
     }
-    // Checks the child's own parent against the walked-up chain of parent. A hit on a deeper
-    // descendant of this object fails unless it is itself an ancestor.
+    // Walks up the child's chain of parents; a hit on this object or any descendant counts.
     if (child == parent || child.parent == parent)
     {
       return true;
     }
-    return IsChildObject(parent.parent, child);
+    return child.parent != null && IsChildObject(parent, child.parent);
   }
 
   private Bounds GetBoundGameobject()
@@ -463,7 +462,7 @@ public class TouchController : MonoBehaviour
     Collider collider = TargetGameObject.GetComponent<Collider>();
     if (collider == null)
     {
-      collider = TargetGameObject.gameObject.AddComponent<Collider>();
+      collider = TargetGameObject.gameObject.AddComponent<BoxCollider>();
     }
     // Also updates the bounds field as a side effect.
     return bounds = collider.bounds;

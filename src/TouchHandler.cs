@@ -114,6 +114,8 @@ public class TouchHandler : MonoBehaviour
           QuavilorTV.rotation = transform.rotation;
         }
         lastRotateChangeTime = rotateChangeTime;
+        // A TouchController step is applied once; only a rotate gesture in progress keeps isRotate.
+        isRotate = rotateGesture.State == Gesture.GestureState.Began || rotateGesture.State == Gesture.GestureState.Changed;
       }
 		}
   }
@@ -155,8 +157,7 @@ public class TouchHandler : MonoBehaviour
     TouchController controller = GetComponent<TouchController>();
     if (controller != null)
     {
-      // Rotations from TouchController count as rotate gestures. isRotate stays true until a
-      // RotateGesture completes.
+      // Each rotation step from TouchController counts as a rotate gesture until it is applied.
       controller.Rotated += (sender, args) =>
         {
           isRotate = true;

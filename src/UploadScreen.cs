@@ -22,8 +22,8 @@ public class UploadScreen : BaseScreen
 	private Vector2 pivot;
 
 	private ActiveScreen currentScreen;
-	private float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-	private float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+	private float scaleRatio;
+	private float aspectRatio;
 	private string shareStory = "Chia sẻ của bạn";
 
 	/// <summary>
@@ -270,6 +270,8 @@ public class UploadScreen : BaseScreen
 	public override void Load ()
 	{
 		base.Load ();
+		scaleRatio = QuavilorContext.Current.GetScaleRatio();
+		aspectRatio = QuavilorContext.Current.GetAspectRatio();
 		InitSetup ();
 		InitAllComponents ();
 		IsShowing = true;

@@ -15,11 +15,10 @@ public class ViewScreen : BaseScreen
     private ActiveScreen currentScreen;
 
     /// <summary>
-    /// Field initializers run once when the component is constructed, so QuavilorContext.Current
-    /// must already exist and later ratio changes are not picked up.
+    /// Read once in Init: the screen size cannot be read in a field initializer.
     /// </summary>
-    private float scaleRatio = QuavilorContext.Current.GetScaleRatio();
-    private float aspectRatio = QuavilorContext.Current.GetAspectRatio();
+    private float scaleRatio;
+    private float aspectRatio;
 
     private void InitScreenShot(Texture2D screenshot)
     {
@@ -34,6 +33,8 @@ public class ViewScreen : BaseScreen
 
     public override void Init()
     {
+        scaleRatio = QuavilorContext.Current.GetScaleRatio();
+        aspectRatio = QuavilorContext.Current.GetAspectRatio();
         InitScense();
     }
 

@@ -38,6 +38,22 @@ public class TrackingTests
       Assert.Equal("ARTarget", w.Scene.QuavilorTV.parent.name);
       World.Near(OnTarget, w.Scene.QuavilorTV.position);
       Assert.False(QuavilorContext.Current.IsFreeModelClicked);
+      w.Do("frame");
+      Assert.Contains(EngineHost.Draws, d => d.Name == "Textures/ScanningScreen/btnFreeze");
+      Assert.False(w.Scene.Plane.activeSelf);
+    }
+  }
+
+  [Fact]
+  public void LeavingWhileFrozenComesBackUnfrozen()
+  {
+    using (var w = Scanning("track found", "click 140 1720", "click 540 1720", "click 140 1820", "frame"))
+    {
+      Assert.True(w.Scene.Scanning.IsShowing);
+      Assert.Contains(EngineHost.Draws, d => d.Name == "Textures/ScanningScreen/btnFreeze");
+      Assert.False(w.Scene.Plane.activeSelf);
+      Assert.False(QuavilorContext.Current.IsFreeModelClicked);
+      Assert.Equal("ScanningScreen", w.Scene.Scanning.transform.FindChild("ARCamera").parent.name);
     }
   }
 
@@ -105,6 +121,13 @@ public class TrackingTests
       World.NearAngles(new Vector3(340, 180, 90), w.Scene.TouchProxy.localRotation);
       World.Near(centre, w.Scene.TouchProxy.position);
       World.NearAngles(new Vector3(340, 180, 90), w.Scene.QuavilorTV.localRotation);
+      // Once the turn is applied the proxy follows the TV again, here through unfreeze and freeze.
+      w.Do("click 140 1720", "click 140 1720", "frame");
+      World.NearAngles(new Vector3(0, 180, 90), w.Scene.TouchProxy.localRotation);
+      // A plane beside the proxy, not under it, turns nothing.
+      w.Scene.Plane.transform.parent = w.Scene.SensorCamera;
+      TwoFingerMove(w, 960, 20);
+      World.NearAngles(new Vector3(0, 180, 90), w.Scene.QuavilorTV.localRotation);
     }
   }
 

@@ -227,8 +227,9 @@ namespace UnityEngine
     }
   }
 
-  /// <summary>A box collider of the given local size about its transform.</summary>
-  public class Collider : Component
+  /// <summary>Base of the colliders, which cannot be added itself; here each is a box of the given local
+  /// size about its transform.</summary>
+  public abstract class Collider : Component
   {
     public Vector3 size = Vector3.one;
 
@@ -247,6 +248,10 @@ namespace UnityEngine
         return new Bounds((min + max) / 2, max - min);
       }
     }
+  }
+
+  public class BoxCollider : Collider
+  {
   }
 
   public static class Physics
