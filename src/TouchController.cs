@@ -89,8 +89,7 @@ public class TouchController : MonoBehaviour
   public float Speed = 0.1f;
 
   /// <summary>
-  /// Mouse delta between rotate frames. It is written in MouseRotateObject, and its x value is read
-  /// there but not passed on.
+  /// Mouse delta between rotate frames. It is written in MouseRotateObject and not read.
   /// </summary>
   private Vector3 delta = Vector3.zero;
   private Vector3 lastPos = Vector3.zero;
@@ -118,7 +117,7 @@ public class TouchController : MonoBehaviour
   /// Keeps its value while Input.touchCount is neither 1 nor 2, so with 0 or 3 touches the last
   /// mode is reused.
   /// </summary>
-  private bool touchCount; //True if one touch, false if two touches.
+  private bool isOneTouch; //True if one touch, false if two touches.
 
   void Start()
   {
@@ -130,7 +129,7 @@ public class TouchController : MonoBehaviour
   {
     // Only the two-finger rotate path runs each frame. ProcessTouch and ProcessMouse are not
     // called from anywhere in this class.
-    if (Input.touchCount == 2)
+    if (Input.touchCount == TOUCHS_TO_ROTATE)
     {
       TouchRotateObject();
     }
@@ -139,16 +138,16 @@ public class TouchController : MonoBehaviour
   private void ProcessTouch()
   {
     Debug.Log("=========== Processing touch ===========");
-    if (Input.touchCount == 1)
+    if (Input.touchCount == TOUCHS_TO_MOVE)
     {
-      touchCount = true;
+      isOneTouch = true;
     }
-    else if (Input.touchCount == 2)
+    else if (Input.touchCount == TOUCHS_TO_ROTATE)
     {
-      touchCount = false;
+      isOneTouch = false;
     }
 
-    if (touchCount)
+    if (isOneTouch)
     {
       Debug.Log("process MOVE");
       ///Moving case
@@ -175,7 +174,7 @@ public class TouchController : MonoBehaviour
         bool isCancel = OnBeforeTouch(touch.position);
         // A canceled BeforeTouch stops the whole drag, because Moved checks isMovingObject and not
         // the hit test.
-        isMovingObject = isCancel ? false : true;
+        isMovingObject = !isCancel;
       }
     }
     else if (touch.phase == TouchPhase.Moved)
@@ -278,10 +277,9 @@ public class TouchController : MonoBehaviour
     isRotatingObject = IsHitChildLayer(Input.mousePosition, ALL_MASK_LAYERS);
     if (isRotatingObject)
     {
-      float dtX = delta.x;
-      float dtY = Input.GetAxis("Mouse X") * Speed;
-      float dtZ = Input.GetAxis("Mouse Y") * Speed;
-      RotateObject(transform, Input.mousePosition, dtY, dtZ);
+      float dtX = Input.GetAxis("Mouse X") * Speed;
+      float dtY = Input.GetAxis("Mouse Y") * Speed;
+      RotateObject(transform, Input.mousePosition, dtX, dtY);
       delta = Input.mousePosition - lastPos;
       lastPos = Input.mousePosition;
     }
@@ -412,10 +410,10 @@ public class TouchController : MonoBehaviour
   private bool IsHitChildLayer(Vector3 inputPoint, int layer)
   {
     /// Get transform object from point input.
-    Transform holder = GetTransformFromPointInput(inputPoint, layer);
+    Transform hitTransform = GetTransformFromPointInput(inputPoint, layer);
     /// If hit, lets check parent-child relation.
-    if (holder != null
-      && IsChildObject(transform, holder))
+    if (hitTransform != null
+      && IsChildObject(transform, hitTransform))
     {
       return true;
     }
@@ -462,7 +460,7 @@ public class TouchController : MonoBehaviour
     Collider collider = TargetGameObject.GetComponent<Collider>();
     if (collider == null)
     {
-      collider = TargetGameObject.gameObject.AddComponent<BoxCollider>();
+      collider = TargetGameObject.AddComponent<BoxCollider>();
     }
     // Also updates the bounds field as a side effect.
     return bounds = collider.bounds;

@@ -26,7 +26,6 @@ namespace UnityEngine
       AddComponent<Transform>();
     }
 
-    public GameObject gameObject { get { return this; } }
     public Transform transform { get { return (Transform)components[0]; } }
     public bool activeSelf { get { return active; } }
     public bool activeInHierarchy
