@@ -70,20 +70,19 @@ public class UploadScreen : BaseScreen
 
 	void InitPopup(Rect rectScreenshot, Rect rectTittle)
 	{
-		float subEdit = 20;
-		float origin = rectTittle.height * 5;
+		float margin = 20;
+		float captionHeight = rectTittle.height * 5;
 		this.popup = new ControlImage2D ();
 		this.popup.Texture = Untils.LoadTexture2D ("Textures/UploadScreen/popup");
 
-		Rect rectAnm;
-		rectAnm = new Rect ();
+		Rect rectPopup = new Rect ();
 		// Width and height are swapped to fit the rotated shot, plus a 20 px margin and a caption
 		// area of five title heights.
-		rectAnm.width = rectScreenshot.height + subEdit;
-		rectAnm.height = rectScreenshot.width + origin;
-		rectAnm.x = rectScreenshot.x + rectScreenshot.width/2 - rectAnm.width/2;
-		rectAnm.y = rectScreenshot.y + rectScreenshot.height / 2 - rectAnm.height / 2 + origin/2 - subEdit/2;
-		popup.Rect = rectAnm;
+		rectPopup.width = rectScreenshot.height + margin;
+		rectPopup.height = rectScreenshot.width + captionHeight;
+		rectPopup.x = rectScreenshot.x + rectScreenshot.width/2 - rectPopup.width/2;
+		rectPopup.y = rectScreenshot.y + rectScreenshot.height / 2 - rectPopup.height / 2 + captionHeight/2 - margin/2;
+		popup.Rect = rectPopup;
 	}
 
 	void InitScreenShot(Texture2D screenshot, Rect recTittle)
@@ -229,15 +228,13 @@ public class UploadScreen : BaseScreen
 	void InitTextShare(Rect rectScreenshot, Rect rectTittleRect)
 	{
 		style = GetGuiStyleTextArea ();
-		Rect recAnm;
-		recAnm = new Rect ();
-		recAnm.width = rectScreenshot.height;
-		recAnm.height = rectTittleRect.height * 3;
-		recAnm.x = rectScreenshot.x + rectScreenshot.width / 2 - recAnm.width / 2;
+		recttextShare = new Rect ();
+		recttextShare.width = rectScreenshot.height;
+		recttextShare.height = rectTittleRect.height * 3;
+		recttextShare.x = rectScreenshot.x + rectScreenshot.width / 2 - recttextShare.width / 2;
 		// The rect's width is added to y because the shot is drawn rotated, so its on-screen
 		// height equals its width.
-		recAnm.y = rectScreenshot.y + rectScreenshot.width + rectTittleRect.height * 4;
-		recttextShare = recAnm;
+		recttextShare.y = rectScreenshot.y + rectScreenshot.width + rectTittleRect.height * 4;
 	}
 
 	GUIStyle GetGuiStyleTextArea()
