@@ -104,12 +104,11 @@ public class GuideScreen : BaseScreen
     {
         ControlImage2D content = GetContent(pageId, background.Rect, btnNext.Rect);
         ControlImage2D icon = GetIconPage(pageId, background.Rect);
-        ContentsPage pageContents = new ContentsPage()
+        return new ContentsPage()
         {
             Content = content,
             IconPage = icon
         };
-        return pageContents;
     }
 
     private ControlImage2D GetIconPage(PageCurrent pageId, Rect backgroundRect)
@@ -188,9 +187,7 @@ public class GuideScreen : BaseScreen
     /// </summary>
     void DrawButtonHyperLink()
     {
-        var page2 = AllDatePage[PageCurrent.Page2];
-        List<ContentsPage> contents = page2.Contents;
-        Rect rectContent = contents[0].Content.Rect;
+        Rect rectContent = AllDatePage[PageCurrent.Page2].Contents[0].Content.Rect;
         Rect rect = new Rect();
         rect.width = rectContent.width;
         rect.height = btnNext.Rect.height;
