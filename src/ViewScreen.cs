@@ -25,10 +25,10 @@ public class ViewScreen : BaseScreen
         textureScreenShot = new ControlImage2D();
         textureScreenShot.Texture = screenshot;
         // The screenshot is drawn at its native pixel size, unscaled, and centred on the screen.
-        Rect rectNewButton = GetTextureRect(textureScreenShot.Texture, 0, 0, 1);
-        rectNewButton.x = Screen.width / 2f - rectNewButton.width / 2;
-        rectNewButton.y = Screen.height / 2f - rectNewButton.height / 2;
-        textureScreenShot.Rect = rectNewButton;
+        Rect rectScreenShot = GetTextureRect(textureScreenShot.Texture, 0, 0, 1);
+        rectScreenShot.x = Screen.width / 2f - rectScreenShot.width / 2;
+        rectScreenShot.y = Screen.height / 2f - rectScreenShot.height / 2;
+        textureScreenShot.Rect = rectScreenShot;
     }
 
     public override void Init()
@@ -63,25 +63,25 @@ public class ViewScreen : BaseScreen
         btnUpload.Rect = rect;
     }
 
-    void InitButtonInfo(Rect rectBtnNext)
+    void InitButtonInfo(Rect rectBtnUpload)
     {
         btnInfo = new ControlImage2D();
         btnInfo.Texture = Untils.LoadTexture2D("Textures/ViewScreen/btnInfo");
         Rect rectNewButton = GetTextureRect(btnInfo.Texture, 0, 0, scaleRatio);
         // The gap between Upload and Info equals Info's own width.
-        rectNewButton.x = rectBtnNext.x + rectBtnNext.width + rectNewButton.width;
-        rectNewButton.y = rectBtnNext.y + rectBtnNext.height / 2 - rectNewButton.height / 2;
+        rectNewButton.x = rectBtnUpload.x + rectBtnUpload.width + rectNewButton.width;
+        rectNewButton.y = rectBtnUpload.y + rectBtnUpload.height / 2 - rectNewButton.height / 2;
         btnInfo.Rect = rectNewButton;
     }
 
-    void InitButtonBack(Rect rectNext)
+    void InitButtonBack(Rect rectBtnUpload)
     {
         btnBack = new ControlImage2D();
         btnBack.Texture = Untils.LoadTexture2D("Textures/ViewScreen/btnBack");
         Rect rectNewButton = GetTextureRect(btnBack.Texture, 0, 0, scaleRatio);
         // Back's right edge sits one Back width left of Upload.
-        rectNewButton.x = rectNext.x - rectNewButton.width * 2;
-        rectNewButton.y = rectNext.y + rectNext.height / 2 - rectNewButton.height / 2;
+        rectNewButton.x = rectBtnUpload.x - rectNewButton.width * 2;
+        rectNewButton.y = rectBtnUpload.y + rectBtnUpload.height / 2 - rectNewButton.height / 2;
         btnBack.Rect = rectNewButton;
     }
 
